@@ -59,11 +59,11 @@ public class StartMenu : MonoBehaviour {
 				this.slotNames [i] = "Slot " + (i+1);
 			}else{
 				string path = PlayerPrefs.GetString(slotName);
-				// The label is the file name after the last backslash, cut at the first
-				// underscore. For example, "C:\maps\forest_tiled.png" gives "forest".
-				int asset = path.LastIndexOf ("\\") + 1;
+				// The label is the file name after the last directory separator, cut at the last
+				// underscore. For example, "/home/maps/my_world_tiled.png" gives "my_world".
+				int asset = path.LastIndexOf (Path.DirectorySeparatorChar) + 1;
 				string filename = path.Substring (asset);
-				filename = filename.Substring (0, filename.IndexOf ("_"));
+				filename = filename.Substring (0, filename.LastIndexOf ("_"));
 				this.slotNames [i] = filename;
 			}
 		}
@@ -93,6 +93,10 @@ public class StartMenu : MonoBehaviour {
 			if(GUI.Button(new Rect(Screen.width *(0.48f), Screen.height *(0.6f), Screen.width *(0.4f), Screen.height *(0.1f)),"New Game", playbutton)){
 				fromStartMenu = true;
 				Application.LoadLevel ("Comic");
+			}
+			if(GUI.Button(new Rect(Screen.width *(0.48f), Screen.height *(0.5f) * GenerateButtonY, Screen.width *(0.4f), Screen.height *(0.1f)),"Generate", generatebutton)){
+				this.mainMenu = false;
+				this.generatorLevels = true;
 			}
 			if(GUI.Button(new Rect(Screen.width *(0.48f), Screen.height *(0.5f) * CreditsButtonY, Screen.width *(0.4f), Screen.height *(0.1f)),"Credits", creditsbutton)){
 				this.mainMenu = false;

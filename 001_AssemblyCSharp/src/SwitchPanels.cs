@@ -99,9 +99,8 @@ public class SwitchPanels : MonoBehaviour {
 				case 13:panel13.transform.position = new Vector3 (0f, 0f, 0f);
 					Destroy (panel12); 
 					break;
-				// While the counter stays at 14 this line runs every frame and calls
-				// LoadLevelAsync each time.
-				case 14:ao = Application.LoadLevelAsync("GameplayTrailer"); break;
+				// Moving the counter past 14 makes this load start once.
+				case 14:ao = Application.LoadLevelAsync("GameplayTrailer"); panelcounter++; break;
 				default:
 				break;
 		}

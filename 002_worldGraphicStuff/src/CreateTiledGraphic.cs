@@ -142,9 +142,10 @@ namespace worldGraphicStuff
             xyzColor[1] = rgbColor.R * 0.212671f + rgbColor.G * 0.715160f +rgbColor.B * 0.072169f;
             xyzColor[2] = rgbColor.R * 0.019334f + rgbColor.G * 0.119193f +rgbColor.B * 0.950227f;
 
-            float whiteRef = xyzColor[0] / xyzColor[1];
-            float whiteRef2 = 1f;
-            float whiteRef3 = xyzColor[2] / xyzColor[1];
+            // The reference white of the same matrix, scaled to 0 to 255.
+            float whiteRef = 0.950456f * 255;
+            float whiteRef2 = 255f;
+            float whiteRef3 = 1.088754f * 255;
 
             float ratioX = xyzColor[0] / whiteRef;
             float ratioY = xyzColor[1] / whiteRef2;

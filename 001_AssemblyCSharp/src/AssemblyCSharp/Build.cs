@@ -69,7 +69,7 @@ namespace AssemblyCSharp
 			
 			//if a gameobject exists instantianet it under the mouse
 			if(clone != null){
-				
+				current_GameObject = clone;
 				mousePosition = camera.ScreenToWorldPoint(Input.mousePosition);
 				// The depth is flattened to 0 so distance and overlap checks are purely 2D.
 				mousePosition.z = 0;
@@ -90,7 +90,7 @@ namespace AssemblyCSharp
 							alien.GetComponent<Quick_Selection_Bar>().reduceSelectedItem();
 							
 							if(worldContainer != null){
-								worldContainer.GetComponent<GenerateWorld> ().updateTiledGraphic(this.transform.position,this.gameObject.name,true);
+								worldContainer.GetComponent<GenerateWorld> ().updateTiledGraphic(newMousePos,clone.name,true);
 							}
 						}
 					}else{
@@ -134,7 +134,7 @@ namespace AssemblyCSharp
 			mousePosition.z = 0;
 			Vector3 target = mousePosition;
 
-			// The check area follows current_GameObject's name, not the item being built.
+			// The check area follows the name of current_GameObject, the prefab being built.
 			if(current_GameObject.name == "MetalRod" || current_GameObject.name == "seesaw")
 			{
 				objectShape = 1;
@@ -183,6 +183,7 @@ namespace AssemblyCSharp
 			// Only 3D colliders within 1 unit of the mouse are candidates. Trees, cacti, windmills
 			// and non-kinematic bodies are skipped.
 			float smallestDistance = 1f;
+			nearestObject = GameObject.Find ("Mouse");
 			
 			Collider[] Coll = Physics.OverlapSphere(mouse,1);
 			

@@ -314,11 +314,10 @@ namespace AssemblyCSharp
 		{
 			Bounds bounds = blockPrefabs[index].renderer.bounds;
 			int[] pos = new int[2];
-			// Adding half a block before truncating rounds to the nearest column; this inverse
-			// uses xDim/2f, so an odd width is offset by half a block against
-			// CalculatePositionInWorld.
-			pos[0] = (int) ((worldPosition.x + bounds.size.x / 2 + (xDim / 2f) * bounds.size.x) / bounds.size.x);
-			pos[1] = (int) -((worldPosition.y + bounds.size.x / 2 + (yDim / 2f) * bounds.size.y * -1) / bounds.size.y);
+			// Half a block before truncating rounds to the nearest cell; the integer halves match
+			// CalculatePositionInWorld, so every cell maps back to itself.
+			pos[0] = (int) ((worldPosition.x + bounds.size.x / 2 + (xDim / 2) * bounds.size.x) / bounds.size.x);
+			pos[1] = (int) -((worldPosition.y - bounds.size.x / 2 + (yDim / 2) * bounds.size.y * -1) / bounds.size.y);
 			return pos;
 		}
 

@@ -73,11 +73,17 @@ namespace AssemblyCSharp
 					Time.timeScale = 1;
 					this.isPaused = !this.isPaused;
 				}
+				if (GUI.Button (new Rect (this.windowSizeX / 2 - this.buttonSizeX / 2, this.windowSizeY - this.buttonSizeY - 4, this.buttonSizeX, this.buttonSizeY), "Save", this.saveButton)) {
+					cam.GetComponent<SaveGameData> ().Save ();
+				}
+				if (GUI.Button (new Rect (this.windowSizeX / 2 - this.buttonSizeX / 2, 4, this.buttonSizeX, this.buttonSizeY), "Load", this.loadButton)) {
+					cam.GetComponent<SaveGameData> ().Load ();
+				}
 				if (GUI.Button (new Rect (this.windowSizeX / 2 - this.buttonSizeX / 2, this.windowSizeY * 1/3 - this.buttonSizeY / 2, this.buttonSizeX, this.buttonSizeY), "Controlls", this.exitButton)) {
-					// Leaving for the controls view clears isPaused but leaves timeScale at 0, so
+					// Leaving for the keyboard view clears isPaused but leaves timeScale at 0, so
 					// the game stays frozen until Back and Resume are pressed or P is pressed.
 					this.isPaused = false;
-					this.controls = true;
+					this.keyboard = true;
 				}
 				GUI.EndGroup ();
 			}
