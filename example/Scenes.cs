@@ -90,6 +90,7 @@ public static class Scenes {
 			end.collider.isTrigger = true;
 			end.collider.size = new Vector3(0.9f, 0.9f, Block);
 			end.rigidbody.useGravity = false;
+			end.rigidbody.mass = 5;
 			pole.GetField("magnetForce").SetValue(field, 5f);
 		}
 		Resources.Register("Prefabs/Items/magnetbar", magnet);

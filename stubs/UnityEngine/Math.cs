@@ -47,9 +47,6 @@ namespace UnityEngine {
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 		public Vector3 min { get { return center - size / 2; } }
 		public Vector3 max { get { return center + size / 2; } }
-		public bool Intersects(Bounds b) {
-			return min.x < b.max.x && b.min.x < max.x && min.y < b.max.y && b.min.y < max.y && min.z <= b.max.z && b.min.z <= max.z;
-		}
 	}
 
 	public static class Mathf {

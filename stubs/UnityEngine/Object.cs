@@ -139,13 +139,12 @@ namespace UnityEngine {
 
 		public Vector3 position {
 			get { return worldPosition; }
-			set { Shift(value - worldPosition); }
-		}
-
-		private void Shift(Vector3 step) {
-			worldPosition += step;
-			foreach (Transform child in children) {
-				child.Shift(step);
+			set {
+				Vector3 step = value - worldPosition;
+				worldPosition = value;
+				foreach (Transform child in children) {
+					child.position += step;
+				}
 			}
 		}
 

@@ -1,5 +1,6 @@
 // A stand-in for the Unity engine: plain box physics. Non-kinematic bodies fall and are pushed,
 // and stop against other colliders; contacts, triggers and the mouse send their messages.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -52,31 +53,34 @@ namespace UnityEngine {
 			}
 			velocity += (force / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
 			force = Vector3.zero;
-			Vector3 step = velocity * dt;
-			if (!Blocked(new Vector3(step.x, 0, 0), colliders)) {
-				transform.position += new Vector3(step.x, 0, step.z);
-			} else {
+			float x = Allowed(new Vector3(velocity.x * dt, 0, 0), colliders);
+			if (x != velocity.x * dt) {
 				velocity.x = 0;
 			}
-			if (!Blocked(new Vector3(0, step.y, 0), colliders)) {
-				transform.position += new Vector3(0, step.y, 0);
-			} else {
+			transform.position += new Vector3(x, 0, velocity.z * dt);
+			float y = Allowed(new Vector3(0, velocity.y * dt, 0), colliders);
+			if (y != velocity.y * dt) {
 				velocity.y = 0;
 			}
+			transform.position += new Vector3(0, y, 0);
 		}
 
-		// A step is blocked when it would make one of the body's solid boxes overlap a solid box
-		// that it did not overlap before.
-		private bool Blocked(Vector3 step, List<Collider> colliders) {
+		// How far the body's solid boxes go along the step (on x or on y) before they touch a solid
+		// box that they don't overlap yet.
+		private float Allowed(Vector3 step, List<Collider> colliders) {
+			float length = step.x + step.y;
 			foreach (Collider own in gameObject.components.OfType<Collider>().Where(c => c.enabled && !c.isTrigger)) {
-				Bounds moved = new Bounds(own.bounds.center + step, own.size);
+				Bounds from = own.bounds;
 				foreach (Collider other in colliders) {
-					if (!other.isTrigger && other.gameObject != gameObject && moved.Intersects(other.bounds) && !own.bounds.Intersects(other.bounds)) {
-						return true;
+					Bounds to = new Bounds(from.center + step * (length == 0 ? 0 : 1), from.size);
+					if (!other.isTrigger && other.gameObject != gameObject && Physics.Overlap(to, other.bounds, 0) && !Physics.Overlap(from, other.bounds, 0)) {
+						float gap = step.x != 0 ? (length > 0 ? other.bounds.min.x - from.max.x : other.bounds.max.x - from.min.x) : (length > 0 ? other.bounds.min.y - from.max.y : other.bounds.max.y - from.min.y);
+						length = length > 0 ? Math.Max(0, Math.Min(length, gap)) : Math.Min(0, Math.Max(length, gap));
+						step = step.x != 0 ? new Vector3(length, 0, 0) : new Vector3(0, length, 0);
 					}
 				}
 			}
-			return false;
+			return length;
 		}
 	}
 
@@ -84,6 +88,11 @@ namespace UnityEngine {
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		private static HashSet<Collider> hovered = new HashSet<Collider>();
 		private static HashSet<KeyValuePair<Collider, Collider>> contacts = new HashSet<KeyValuePair<Collider, Collider>>();
+
+		// Boxes overlap on x and y by more than a thousandth, less the margin.
+		internal static bool Overlap(Bounds a, Bounds b, float margin) {
+			return a.min.x < b.max.x - 0.001f + margin && b.min.x < a.max.x - 0.001f + margin && a.min.y < b.max.y - 0.001f + margin && b.min.y < a.max.y - 0.001f + margin;
+		}
 
 		internal static void Reset() {
 			hovered.Clear();
@@ -120,11 +129,13 @@ namespace UnityEngine {
 			}
 			HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
 			foreach (Collider a in colliders.Where(c => !c.isTrigger && c.rigidbody && !c.rigidbody.isKinematic)) {
-				Bounds near = new Bounds(a.bounds.center, a.size + new Vector3(0.002f, 0.002f, 0.002f));
-				foreach (Collider b in colliders.Where(c => !c.isTrigger && c.gameObject != a.gameObject && near.Intersects(c.bounds))) {
+				foreach (Collider b in colliders.Where(c => !c.isTrigger && c.gameObject != a.gameObject && Overlap(a.bounds, c.bounds, 0.003f))) {
 					KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(a, b);
+					if (touching.Contains(new KeyValuePair<Collider, Collider>(b, a))) {
+						continue;
+					}
 					touching.Add(pair);
-					if (!contacts.Contains(pair)) {
+					if (!contacts.Contains(pair) && !contacts.Contains(new KeyValuePair<Collider, Collider>(b, a))) {
 						Engine.SendToObject(a.gameObject, "OnCollisionEnter", new Collision { collider = b });
 						Engine.SendToObject(b.gameObject, "OnCollisionEnter", new Collision { collider = a });
 					}
@@ -132,7 +143,7 @@ namespace UnityEngine {
 			}
 			contacts = touching;
 			foreach (Collider a in colliders.Where(c => c.gameObject.components.Any(s => Engine.Handles(s, "OnTriggerStay")))) {
-				foreach (Collider b in colliders.Where(c => c != a && (a.isTrigger || c.isTrigger) && a.bounds.Intersects(c.bounds))) {
+				foreach (Collider b in colliders.Where(c => c != a && (a.isTrigger || c.isTrigger) && Overlap(a.bounds, c.bounds, 0))) {
 					Engine.SendToObject(a.gameObject, "OnTriggerStay", b);
 				}
 			}
