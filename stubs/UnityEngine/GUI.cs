@@ -4,9 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	public enum EventType { MouseDown, MouseUp, MouseDrag, Repaint, Layout, Used }
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-	public enum TextAnchor { UpperLeft, MiddleCenter }
-	public enum ImagePosition { ImageLeft, ImageAbove }
+	public enum ScaleMode { StretchToFill }
+	public enum TextAnchor { MiddleCenter }
+	public enum ImagePosition { ImageAbove }
 
 	public class Event {
 		public static Event current;
