@@ -72,7 +72,7 @@ namespace UnityEngine {
 			foreach (Collider own in gameObject.components.OfType<Collider>().Where(c => c.enabled && !c.isTrigger)) {
 				Bounds from = own.bounds;
 				foreach (Collider other in colliders) {
-					Bounds to = new Bounds(from.center + step * (length == 0 ? 0 : 1), from.size);
+					Bounds to = new Bounds(from.center + step, from.size);
 					if (!other.isTrigger && other.gameObject != gameObject && Physics.Overlap(to, other.bounds, 0) && !Physics.Overlap(from, other.bounds, 0)) {
 						float gap = step.x != 0 ? (length > 0 ? other.bounds.min.x - from.max.x : other.bounds.max.x - from.min.x) : (length > 0 ? other.bounds.min.y - from.max.y : other.bounds.max.y - from.min.y);
 						length = length > 0 ? Math.Max(0, Math.Min(length, gap)) : Math.Min(0, Math.Max(length, gap));
