@@ -74,7 +74,6 @@ public class Play : IDisposable {
 		Run("click Generate", "click Slot 1", "click world.png", "click Select", "frames 10");
 	}
 
-	public static GameObject Find(string name) { return GameObject.Find(name); }
 	public static GameObject Player { get { return GameObject.Find("Player"); } }
 
 	// The mouse command for the screen point of a world point.

@@ -84,7 +84,7 @@ namespace UnityEngine {
 
 		internal static void DrawAll() {
 			GUI.Reset();
-			foreach (GUITexture t in Engine.Objects.SelectMany(go => go.components.OfType<GUITexture>()).Where(t => t.enabled)) {
+			foreach (GUITexture t in Engine.Live<GUITexture>().Where(t => t.enabled)) {
 				Rect r = t.pixelInset;
 				GUI.Record("GUITexture", new Rect(r.x, Screen.height - r.y - r.height, r.width, r.height), null, t.texture);
 			}

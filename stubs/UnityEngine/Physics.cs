@@ -99,18 +99,8 @@ namespace UnityEngine {
 			contacts.Clear();
 		}
 
-		private static List<T> Live<T>() where T : Component {
-			List<T> list = new List<T>();
-			foreach (GameObject go in Engine.objects) {
-				if (!go.destroyed) {
-					list.AddRange(go.components.OfType<T>());
-				}
-			}
-			return list;
-		}
-
 		public static Collider[] OverlapSphere(Vector3 position, float radius) {
-			return Live<Collider>().Where(c => c.enabled && Distance(c.bounds, position) <= radius).ToArray();
+			return Engine.Live<Collider>().Where(c => c.enabled && Distance(c.bounds, position) <= radius).ToArray();
 		}
 
 		private static float Distance(Bounds b, Vector3 p) {
@@ -123,8 +113,8 @@ namespace UnityEngine {
 		/// a trigger overlaps, and OnMouseEnter / OnMouseExit as the mouse's world point moves.
 		/// </summary>
 		internal static void Step(float dt) {
-			List<Collider> colliders = Live<Collider>().Where(c => c.enabled).ToList();
-			foreach (Rigidbody body in Live<Rigidbody>()) {
+			List<Collider> colliders = Engine.Live<Collider>().Where(c => c.enabled).ToList();
+			foreach (Rigidbody body in Engine.Live<Rigidbody>()) {
 				body.Move(dt, colliders);
 			}
 			HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
@@ -167,12 +157,10 @@ namespace UnityEngine {
 		public static Collider2D OverlapArea(Vector2 pointA, Vector2 pointB) {
 			Vector2 min = new Vector2(System.Math.Min(pointA.x, pointB.x), System.Math.Min(pointA.y, pointB.y));
 			Vector2 max = new Vector2(System.Math.Max(pointA.x, pointB.x), System.Math.Max(pointA.y, pointB.y));
-			foreach (GameObject go in Engine.objects.Where(o => !o.destroyed)) {
-				foreach (Collider2D c in go.components.OfType<Collider2D>()) {
-					Vector3 p = c.transform.position;
-					if (p.x - c.size.x / 2 < max.x && min.x < p.x + c.size.x / 2 && p.y - c.size.y / 2 < max.y && min.y < p.y + c.size.y / 2) {
-						return c;
-					}
+			foreach (Collider2D c in Engine.Live<Collider2D>()) {
+				Vector3 p = c.transform.position;
+				if (p.x - c.size.x / 2 < max.x && min.x < p.x + c.size.x / 2 && p.y - c.size.y / 2 < max.y && min.y < p.y + c.size.y / 2) {
+					return c;
 				}
 			}
 			return null;
