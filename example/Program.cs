@@ -6,8 +6,8 @@ using System.Linq;
 using UnityEngine;
 
 public static class Program {
-	public static void Main() {
-		Start("PlayerPrefs.txt");
+	public static void Main(string[] args) {
+		Start("PlayerPrefs.txt", args.Contains("touch"));
 		string line;
 		while ((line = Console.ReadLine()) != null) {
 			Run(line);
@@ -15,10 +15,11 @@ public static class Program {
 		PlayerPrefs.Save();
 	}
 
-	// A fresh engine with the scenes registered and startmenu loaded and drawn.
-	public static void Start(string playerPrefsPath) {
+	// A fresh engine with the scenes registered and startmenu loaded and drawn; touch: the slot
+	// scenes are those of a touch build.
+	public static void Start(string playerPrefsPath, bool touch = false) {
 		Engine.Reset(playerPrefsPath);
-		Scenes.Register();
+		Scenes.Register(touch);
 		Application.LoadLevel("startmenu");
 		Engine.Frame();
 		Engine.Frame();

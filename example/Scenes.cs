@@ -10,7 +10,7 @@ using AssemblyCSharp;
 public static class Scenes {
 	const float Block = 0.32f;
 
-	public static void Register() {
+	public static void Register(bool touch) {
 		foreach (string type in Enum.GetNames(typeof(Item.ItemType))) {
 			Resources.Register("Textures/ControlsAndIcons/InventoryIcons/" + type.ToLower(), Blank(type.ToLower()));
 		}
@@ -32,14 +32,15 @@ public static class Scenes {
 		Engine.RegisterScene("credits", () => Make("Main Camera", "MainCamera", typeof(Camera), typeof(Credits)));
 		for (int slot = 1; slot <= 3; slot++) {
 			int slotNumber = slot;
-			Engine.RegisterScene("emptyGeneratorPrefab_slot" + slot, () => Slot(slotNumber));
+			Engine.RegisterScene("emptyGeneratorPrefab_slot" + slot, () => Slot(slotNumber, touch));
 		}
 	}
 
-	static void Slot(int slotNumber) {
+	static void Slot(int slotNumber, bool touch) {
 		Make("AudioManager", "AudioManager", typeof(AudioSource), typeof(AudioManager));
 		GameObject player = Make("Player", "Player", typeof(BoxCollider), typeof(Rigidbody), typeof(PlayerHealth), typeof(PlayerControl), typeof(Quick_Selection_Bar), typeof(InventoryManager));
 		player.GetComponent<BoxCollider>().size = new Vector3(0.3f, 0.6f, Block);
+		player.GetComponent<PlayerControl>().useTouch = touch;
 		GameObject button = Make("InventoryButton", null, typeof(GUITexture), typeof(TouchControl));
 		button.guiTexture.pixelInset = new Rect(Screen.width - 100, 20, 80, 80);
 		button.guiTexture.texture = Blank("InventoryButton");
@@ -105,7 +106,7 @@ public static class Scenes {
 			return noblock;
 		}
 		GameObject block = Prefab(name, null, new Vector2(Block, Block), true);
-		block.collider.isTrigger = block.GetComponent<BoxCollider2D>().isTrigger = name == "water";
+		block.collider.isTrigger = name == "water";
 		if (name == "door") {
 			block.AddComponent<DeactivateCollider>().collidingTagToDetect = "Player";
 		}

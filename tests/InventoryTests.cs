@@ -57,14 +57,8 @@ public class InventoryTests {
 
 	[Fact]
 	public void TouchButtonOpensWindowWhenTouchIsChosen() {
-		using (Play play = new Play()) {
-			play.Picture("world.png", 40, 24, Play.Ground);
-			play.Run("click Generate", "click Slot 1", "click world.png", "click Select");
-			while (Play.Player == null) {
-				play.Run("frames 1");
-			}
-			Play.Player.GetComponent<PlayerControl>().useTouch = true;
-			play.Run("frames 10");
+		using (Play play = new Play(true)) {
+			play.NewWorld();
 			DrawnControl button = Engine.Drawn.Single(c => c.kind == "GUITexture" && c.image == "InventoryButton");
 			string touch = "touch " + button.rect.center.x + " " + button.rect.center.y;
 			play.Run("press Inventory", "release Inventory");

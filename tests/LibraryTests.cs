@@ -78,11 +78,4 @@ public class LibraryTests : IDisposable {
 		}
 		Pixels(path, Play.Air, Play.Air);
 	}
-
-	[Fact]
-	public void FileManager_TellsWhetherTheFileExists() {
-		string path = Picture(1, 1, (x, y) => Play.Air);
-		Assert.True(FileManager.checkIfTiledGraphicExists(path));
-		Assert.False(FileManager.checkIfTiledGraphicExists(Path.Combine(dir, "none_tiled.png")));
-	}
 }

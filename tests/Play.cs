@@ -19,11 +19,12 @@ public class Play : IDisposable {
 	readonly string home = Directory.GetCurrentDirectory();
 	readonly StringWriter output = new StringWriter();
 
-	public Play() {
+	// touch: started as `Example.exe touch`.
+	public Play(bool touch = false) {
 		Directory.CreateDirectory(Folder);
 		Directory.SetCurrentDirectory(Folder);
 		Engine.Output = output;
-		Program.Start(Path.Combine(Folder, "prefs.txt"));
+		Program.Start(Path.Combine(Folder, "prefs.txt"), touch);
 	}
 
 	public void Dispose() {

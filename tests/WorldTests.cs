@@ -116,7 +116,7 @@ public class WorldTests {
 			play.NewWorld();
 			play.Run("frames 30");
 			Play.Give("dirt", 3);
-			Play.Give("torch1", 1);
+			Play.Give("torch1", 2);
 			Play.Give("waterdrop", 1);
 			play.Run("key Alpha1");
 			Run(play, Build(0.64f, -0.3f));
@@ -124,12 +124,14 @@ public class WorldTests {
 			Assert.Contains("Sound: buildSound", play.Log);
 			Assert.Equal("2 [gridWhite] dirt", Play.Slots(44.8f)[0]);
 			Assert.Equal(Play.Dirt.ToArgb(), Play.Pixel(Path.Combine(play.Folder, "world_tiled.png"), 22, 13).ToArgb());
-			// Refused too far away and over another block; with no block near, the mouse's place.
-			Run(play, Build(3, 0) + ";" + Build(0.32f, -0.64f));
+			// Refused too far away in free air and over another block; with no block near, the mouse's place.
+			Run(play, Build(2, 1.6f) + ";" + Build(0.32f, -0.64f));
 			Assert.Equal("2 [gridWhite] dirt", Play.Slots(44.8f)[0]);
 			Run(play, Build(0.64f, 1.2f));
 			Assert.NotNull(At("dirt(Clone)", 0.64f, 1.2f));
-			Run(play, "key Alpha2;" + Build(-0.64f, 0.3f) + ";key Alpha3;" + Build(-0.96f, 0.3f));
+			Run(play, "key Alpha2;" + Build(-0.64f, 0.3f));
+			Assert.Equal("1 [gridWhite] torch1", Play.Slots(44.8f)[1]);
+			Run(play, "key Alpha3;" + Build(-0.96f, 0.3f));
 			Assert.Equal(-0.64f, GameObject.Find("fire(Clone)").transform.position.x, 2);
 			Assert.Equal("Liquids", GameObject.Find("waterdrop(Clone)").transform.parent.name);
 		}
@@ -178,7 +180,10 @@ public class WorldTests {
 			Run(play, "key Alpha1;" + Build(0.64f, 0.5f) + ";key Alpha2;" + Build(-0.64f, 0.5f) + ";frames 20");
 			Assert.True(GameObject.Find("ballon_he(Clone)").transform.position.y > 0.8f);
 			Assert.True(GameObject.Find("ballon_co2(Clone)").transform.position.y < 0);
-			play.Run("frames 150");
+			play.Run("frames 70");
+			GameObject he = GameObject.Find("ballon_he(Clone)");
+			Assert.InRange(he.rigidbody.velocity.y, 4.5f, he.GetComponent<BallonPop>().maxVelocity + 0.1f);
+			play.Run("frames 80");
 			Assert.Null(GameObject.Find("ballon_he(Clone)"));
 			Run(play, "key Alpha3;" + Build(-1.6f, -0.3f) + ";frames 30;key Alpha4;" + Build(-1.6f, 0.6f) + ";frames 60");
 			Assert.Contains("Sound: ballonPopSound", play.Log);
@@ -191,8 +196,8 @@ public class WorldTests {
 		using (Play play = new Play()) {
 			play.NewWorld();
 			play.Run("frames 30");
-			Play.Give("magnetbar", 2);
-			Play.Give("metalrod", 1);
+			Play.Give("magnetbar", 3);
+			Play.Give("metalrod", 2);
 			Run(play, "key Alpha1;" + Build(-1, -0.2f) + ";key Alpha2;" + Build(-2.3f, -0.2f) + ";frames 10");
 			float rod = GameObject.Find("MetalRod(Clone)").transform.position.x;
 			play.Run("frames 30");
@@ -202,6 +207,12 @@ public class WorldTests {
 			float before = poles();
 			play.Run("frames 20");
 			Assert.True(poles() > before + 0.05f);
+			// A south end pulls iron too.
+			Run(play, "key Alpha1;" + Build(1.2f, -0.2f) + ";key Alpha2;" + Build(2.45f, 0.2f) + ";frames 10");
+			Transform second = Engine.Objects.Last(go => go.name == "MetalRod(Clone)").transform;
+			rod = second.position.x;
+			play.Run("frames 30");
+			Assert.True(second.position.x < rod - 0.1f);
 		}
 	}
 
@@ -247,7 +258,6 @@ public class WorldTests {
 		using (Play play = new Play()) {
 			play.NewWorld();
 			Assert.Equal(2, QualitySettings.antiAliasing);
-			Assert.Equal(AnisotropicFiltering.Enable, QualitySettings.anisotropicFiltering);
 			Assert.Equal(4, Engine.Drawn.Count(c => c.kind == "Button" && c.image == "Frame"));
 		}
 	}

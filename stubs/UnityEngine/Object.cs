@@ -51,8 +51,6 @@ namespace UnityEngine {
 		internal bool isPrefab;
 		private string objectTag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name) {
 			this.name = name;
 			Transform t = new Transform();
@@ -112,13 +110,11 @@ namespace UnityEngine {
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
-		public Collider collider { get { return gameObject.collider; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Camera camera { get { return gameObject.camera; } }
 		public GUITexture guiTexture { get { return gameObject.guiTexture; } }
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
 	}
 
 	public class Behaviour : Component {

@@ -18,7 +18,6 @@ namespace UnityEngine {
 	public class BoxCollider : Collider { }
 
 	public class Collider2D : Component {
-		public bool isTrigger;
 		// host: the box's size
 		public Vector2 size = new Vector2(1, 1);
 	}

@@ -54,7 +54,7 @@ namespace UnityEngine {
 		public static void LogError(object message) { Engine.Log(message); }
 	}
 
-	public enum AnisotropicFiltering { Disable, Enable, ForceEnable }
+	public enum AnisotropicFiltering { Enable }
 
 	public static class QualitySettings {
 		public static int antiAliasing { get; set; }
