@@ -52,6 +52,14 @@ public class InventoryTests {
 			Assert.Equal("", Grid[40]);
 			Assert.Equal("2 stone", Grid[36]);
 			Assert.Equal(1, Grid.Count(s => s != ""));
+			// After a swap in the grid, a swap in the crafting grid leaves the grid alone.
+			Play.Give("dirt", 1);
+			Play.Give("sand", 1);
+			play.Run(Drag("drag", 1, 37));
+			Play.Give("coal", 1);
+			play.Run(Drag("drag", 0, 1), Drag("drag", 36, 37));
+			Assert.Equal(new[] { "1 coal", "1 dirt" }, Grid.Take(2));
+			Assert.Equal(new[] { "1 sand", "2 stone" }, Grid.Skip(36).Take(2));
 		}
 	}
 

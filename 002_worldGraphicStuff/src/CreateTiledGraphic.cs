@@ -64,10 +64,14 @@ namespace worldGraphicStuff
                     // yBlocks*cellSize never exceed the width and height.
                     Rectangle cellArea = new Rectangle(x*cellSize,y*cellSize,cellSize,cellSize);
                     //Get index of color, that is most present in the cell 
-                    tileColors[x,y] = standardColorsRGB[IndexOfColorWithLargestAmountInCell(originalGraphic.Clone(cellArea,bitmapPixelFormat),cellSize)];
+                    using(Bitmap cell = originalGraphic.Clone(cellArea,bitmapPixelFormat))
+                    {
+                        tileColors[x,y] = standardColorsRGB[IndexOfColorWithLargestAmountInCell(cell,cellSize)];
+                    }
                 }
             }
 
+            originalGraphic.Dispose();
             SaveTiledGraphic(tileColors,finalGraphicPath);
 
 
@@ -265,6 +269,7 @@ namespace worldGraphicStuff
             }
 
             tiledGraphic.Save(savePath,ImageFormat.Png);
+            tiledGraphic.Dispose();
         }
 
         

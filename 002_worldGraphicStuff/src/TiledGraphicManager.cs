@@ -22,7 +22,12 @@ namespace worldGraphicStuff
             //Load tiled Graphic
             using(FileStream stream = new FileStream(path,FileMode.Open))
             {
-                tiledGraphic = (Bitmap)Bitmap.FromStream(stream);
+                // The bitmap is copied, so it needs the stream no longer and the file can be
+                // rewritten on a change.
+                using(Image image = Image.FromStream(stream))
+                {
+                    tiledGraphic = new Bitmap(image);
+                }
                 
                 stream.Close();
             }

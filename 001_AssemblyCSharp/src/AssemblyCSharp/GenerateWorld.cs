@@ -134,9 +134,9 @@ namespace AssemblyCSharp
 			{ 
 				Debug.Log(e);
 			}
-			// If tiling threw, the path keeps its earlier value; an empty result skips world
-			// creation.
-			if(tiledGraphicPath.Length > 0)
+			// If tiling threw, the path keeps its earlier value; no path or an empty one skips
+			// world creation.
+			if(!string.IsNullOrEmpty(tiledGraphicPath))
 			{
 				PlayerPrefs.SetString("tiledPath"+slotNumber, tiledGraphicPath);
 				graphicManager = new TiledGraphicManager(tiledGraphicPath);

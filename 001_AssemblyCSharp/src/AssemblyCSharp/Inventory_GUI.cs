@@ -298,7 +298,7 @@ public class Inventory_GUI : MonoBehaviour {
 						}
 						//drag & drop of Items - mouse up
 						if (Event.current.type == EventType.MouseUp && dragAndDrop && slotsItems [itemID] != null && draggedItem != null) {
-							switchItemsOrIncreaseAmount (items, slotsItems, itemID, previousItemID);
+							switchItemsOrIncreaseAmount (items, slotsItems, itemID, ref previousItemID);
 							//if player holds selected slot in his hand, update the item
 							if(alien.GetComponent<Quick_Selection_Bar>().getSelectedItemIndex() == itemID){
 								alien.GetComponent<Quick_Selection_Bar>().setSelectedItem (items [itemID]);
@@ -416,7 +416,7 @@ public class Inventory_GUI : MonoBehaviour {
 						}
 						//drag & drop of Items - mouse up
 						if (Event.current.type == EventType.MouseUp && dragAndDrop && slotsCrafting [itemID] != null && draggedItem != null) {
-							switchItemsOrIncreaseAmount (craftingItems, slotsCrafting, itemID, previousCraftingID);
+							switchItemsOrIncreaseAmount (craftingItems, slotsCrafting, itemID, ref previousCraftingID);
 						}
 					}
 
@@ -479,7 +479,7 @@ public class Inventory_GUI : MonoBehaviour {
 
 	private void switchItemsOrIncreaseAmount(
 		List<Item> itemList, List<Item> slotContent,
-		int itemID, int previousItemID){
+		int itemID, ref int previousItemID){
 
 		//same items, increase amount
 		if (draggedItem.getItemType () == slotContent [itemID].getItemType ()) {
@@ -493,10 +493,12 @@ public class Inventory_GUI : MonoBehaviour {
 			} else {
 				craftedItemIsDragged = false;
 			}			
-		} else if (craftedItemIsDragged == false && itemList[previousItemID] == null) {
+			previousItemID = -1;
+		} else if (craftedItemIsDragged == false && previousItemID > -1 && itemList[previousItemID] == null) {
 			//different items and drag nothing from the crafting slots, switch
 			itemList [previousItemID] = itemList [itemID];
 			itemList [itemID] = draggedItem;
+			previousItemID = -1;
 			dragAndDrop = false;
 			draggedItem = null;
 		} else {
@@ -602,7 +604,7 @@ public class Inventory_GUI : MonoBehaviour {
 		}
 
 		//drag item from crafting slot if slot is not empty
-		if (slotForCraftedItem.Contains (Event.current.mousePosition) && Event.current.button == 0 && Event.current.type == EventType.MouseDrag && dragAndDrop == false) {
+		if (slotForCraftedItem.Contains (Event.current.mousePosition) && Event.current.button == 0 && Event.current.type == EventType.MouseDrag && dragAndDrop == false && craftingResult != null) {
 			dragCraftedItem ();
 		}
 

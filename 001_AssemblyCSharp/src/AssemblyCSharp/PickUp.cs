@@ -149,8 +149,8 @@ public class PickUp : MonoBehaviour {
 		
 		if (distance <= maxPlayerDistance) {
 			if(gameObject.tag.Equals(TREE_TAG)) {
-					// A tree adds an item for each child named treewood. Only the result of the
-					// last add decides whether the tree is removed.
+					// A tree adds an item for each child named treewood, and is removed when any
+					// of them was added.
 					AddChildRessources(ref itemAdded);
 			} else if(gameObject.tag.Equals(CACTUS_TAG)) {
 					// A cactus is destroyed without adding anything, and no sound plays.
@@ -174,7 +174,7 @@ public class PickUp : MonoBehaviour {
 		foreach(GameObject transf in transforms)
 		{
 			if(transf.name.Equals(WOOD_NAME)){
-				itemAdded = alien.GetComponent<InventoryManager>().IncreaseRessources(itemName, inventoryItemIcon);
+				itemAdded = alien.GetComponent<InventoryManager>().IncreaseRessources(itemName, inventoryItemIcon) || itemAdded;
 			}
 		}
 	}

@@ -82,7 +82,7 @@ namespace AssemblyCSharp{
 				GUI.Box (slot, " ");
 
 				// items are not null, are equal or greater as zero and are less than the list
-				if (items != null && items [itemID] != null && itemID < items.Count && itemID >= 0) {
+				if (items != null && itemID < items.Count && itemID >= 0 && items [itemID] != null) {
 
 					//only draw items which are not null
 					slotsItems [itemID] = items [itemID];
@@ -119,39 +119,39 @@ namespace AssemblyCSharp{
 				selectedSlot = 0;
 				// The selected item is taken from the list at the moment the key is pressed; later
 				// changes to that slot are not reflected until setSelectedItem is called.
-				selectedItem = items [0];
+				selectedItem = items.Count > 0 ? items [0] : null;
 				slotContentStyles [0].onNormal.background = (Texture2D)Resources.Load ("Textures/Inventory/gridWhite");
 			} else if (Input.GetKeyDown (KeyCode.Alpha2)) {
 				selectedSlot = 1;
-				selectedItem = items [1];
+				selectedItem = items.Count > 1 ? items [1] : null;
 				slotContentStyles [1].onNormal.background = (Texture2D)Resources.Load ("Textures/Inventory/gridWhite");
 			} else if (Input.GetKeyDown (KeyCode.Alpha3)) {
 				selectedSlot = 2;
-				selectedItem = items [2];
+				selectedItem = items.Count > 2 ? items [2] : null;
 				slotContentStyles [2].onNormal.background = (Texture2D)Resources.Load ("Textures/Inventory/gridWhite");
 			} else if (Input.GetKeyDown (KeyCode.Alpha4)) {
 				selectedSlot = 3;
-				selectedItem = items [3];
+				selectedItem = items.Count > 3 ? items [3] : null;
 				slotContentStyles [3].onNormal.background = (Texture2D)Resources.Load ("Textures/Inventory/gridWhite");
 			} else if (Input.GetKeyDown (KeyCode.Alpha5)) {
 				selectedSlot = 4;
-				selectedItem = items [4];
+				selectedItem = items.Count > 4 ? items [4] : null;
 				slotContentStyles [4].onNormal.background = (Texture2D)Resources.Load ("Textures/Inventory/gridWhite");
 			} else if (Input.GetKeyDown (KeyCode.Alpha6)) {
 				selectedSlot = 5;
-				selectedItem = items [5];
+				selectedItem = items.Count > 5 ? items [5] : null;
 				slotContentStyles [5].onNormal.background = (Texture2D)Resources.Load ("Textures/Inventory/gridWhite");
 			} else if (Input.GetKeyDown (KeyCode.Alpha7)) {
 				selectedSlot = 6;
-				selectedItem = items [6];
+				selectedItem = items.Count > 6 ? items [6] : null;
 				slotContentStyles [6].onNormal.background = (Texture2D)Resources.Load ("Textures/Inventory/gridWhite");
 			} else if (Input.GetKeyDown (KeyCode.Alpha8)) {
 				selectedSlot = 7;
-				selectedItem = items [7];
+				selectedItem = items.Count > 7 ? items [7] : null;
 				slotContentStyles [7].onNormal.background = (Texture2D)Resources.Load ("Textures/Inventory/gridWhite");
 			} else if (Input.GetKeyDown (KeyCode.Alpha9)) {
 				selectedSlot = 8;
-				selectedItem = items [8];
+				selectedItem = items.Count > 8 ? items [8] : null;
 				slotContentStyles [8].onNormal.background = (Texture2D)Resources.Load ("Textures/Inventory/gridWhite");
 			} 
 
