@@ -35,7 +35,7 @@ public class StartMenu : MonoBehaviour {
 	public GUIStyle style;
 	private string[] slotNames = {string.Empty,string.Empty,string.Empty};
 	public static bool fromStartMenu = true;
-	private bool generatorLevels = false, credtis = false, fileBrowser = false;
+	private bool generatorLevels = false, credits = false, fileBrowser = false;
 	public Texture backgroundTextureCredits;
 	public GUIStyle BackButtonWindow;
 	public GUIStyle creditsFrame;
@@ -54,15 +54,15 @@ public class StartMenu : MonoBehaviour {
 		// Slot i uses the PlayerPrefs key "tiledPath" + (i+1), so the keys run from tiledPath1 to
 		// tiledPath3.
 		for (int i = 0; i < this.slotNames.Length; i++) {
-			string slotName = "tiledPath" + (i + 1);
-			if(PlayerPrefs.GetString (slotName, string.Empty).Equals (string.Empty)){
+			string slotKey = "tiledPath" + (i + 1);
+			if(PlayerPrefs.GetString (slotKey, string.Empty).Equals (string.Empty)){
 				this.slotNames [i] = "Slot " + (i+1);
 			}else{
-				string path = PlayerPrefs.GetString(slotName);
+				string path = PlayerPrefs.GetString(slotKey);
 				// The label is the file name after the last directory separator, cut at the last
 				// underscore. For example, "/home/maps/my_world_tiled.png" gives "my_world".
-				int asset = path.LastIndexOf (Path.DirectorySeparatorChar) + 1;
-				string filename = path.Substring (asset);
+				int nameStart = path.LastIndexOf (Path.DirectorySeparatorChar) + 1;
+				string filename = path.Substring (nameStart);
 				filename = filename.Substring (0, filename.LastIndexOf ("_"));
 				this.slotNames [i] = filename;
 			}
@@ -100,7 +100,7 @@ public class StartMenu : MonoBehaviour {
 			}
 			if(GUI.Button(new Rect(Screen.width *(0.48f), Screen.height *(0.5f) * CreditsButtonY, Screen.width *(0.4f), Screen.height *(0.1f)),"Credits", creditsbutton)){
 				this.mainMenu = false;
-				this.credtis = true;
+				this.credits = true;
 			}
 		}
 
@@ -149,11 +149,11 @@ public class StartMenu : MonoBehaviour {
 			GUI.DrawTexture (new Rect (0, 0, Screen.width, Screen.height), backgroundTexture);
 			m_fileBrowser.OnGUI ();
 		}
-		if (credtis) {
+		if (credits) {
 			GUI.DrawTexture (new Rect (0, 0, Screen.width, Screen.height), backgroundTextureCredits);
 			//Back-Button
 			if(GUI.Button(new Rect(Screen.width * LengthX *PositionX, Screen.height * HeightY *PositionY, Screen.width * ScreenWidthFactor, Screen.height *ScreenHeightFactor),"Startmenu",BackButtonWindow)){
-				this.credtis = false;
+				this.credits = false;
 				this.mainMenu = true;
 			}
 			
@@ -198,11 +198,11 @@ public class StartMenu : MonoBehaviour {
 	private void openFileBrowser(){
 		// Integer division runs first. On a 1280-pixel-wide screen, 1280/20*7 = 448 for x and
 		// 1280/5*3 = 768 for width, which centres the browser.
-		int sizax = Screen.width/20*7;
-		int sizay = Screen.height/20*7;
-		int sizex = Screen.width/5*3;
-		int sizey = Screen.height/5*3;
-		this.m_fileBrowser = new FileBrowser(new Rect(sizax, sizay, sizex, sizey), "Choose a PNG File which represents the world you want to create", FileSelectedCallback);
+		int browserX = Screen.width/20*7;
+		int browserY = Screen.height/20*7;
+		int browserWidth = Screen.width/5*3;
+		int browserHeight = Screen.height/5*3;
+		this.m_fileBrowser = new FileBrowser(new Rect(browserX, browserY, browserWidth, browserHeight), "Choose a PNG File which represents the world you want to create", FileSelectedCallback);
 		this.m_fileBrowser.SelectionPattern = "*.png";
 		this.m_fileBrowser.DirectoryImage = m_directoryImage;
 		this.m_fileBrowser.FileImage = m_fileImage;
