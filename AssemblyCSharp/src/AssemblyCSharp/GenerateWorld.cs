@@ -40,7 +40,7 @@ namespace AssemblyCSharp
 		private int slotNumber;
 
 		private CreateTiledGraphic createTG;
-		private worldGraphicStuff.TiledGraphicManager graphicManager;
+		private TiledGraphicManager graphicManager;
 		private string tiledGraphicPath;
 
 		private GameObject liquids;
@@ -74,7 +74,7 @@ namespace AssemblyCSharp
 					PlacePlayer();
 				}
 				else
-					GameObject.FindGameObjectWithTag("MainCamera").gameObject.GetComponent<SaveGameData>().Load();
+					GameObject.FindGameObjectWithTag("MainCamera").GetComponent<SaveGameData>().Load();
 			}
 		}
 		
@@ -178,36 +178,36 @@ namespace AssemblyCSharp
 		/// </summary>
 		private void TryToPlantATree(int xPos, int yPos)
 		{
-			bool Hallowness = true;
-			bool Saplingness = true;
-			for (int x = xPos - 2; x <= xPos + 2 && Hallowness; x++)
+			bool roomForSmallTree = true;
+			bool roomForLargeTree = true;
+			for (int x = xPos - 2; x <= xPos + 2 && roomForSmallTree; x++)
 			{
 				for (int y = yPos - 7; y < yPos; y++)
 				{
 					if ( !ColorsAreSame(graphicManager.getColorAtPosition(x, y), GetOneColor(AIR)) )
 					{
-						Hallowness = false;
-						Saplingness = false;
+						roomForSmallTree = false;
+						roomForLargeTree = false;
 						break;
 					}
 				}
 			}
-			if(Hallowness)
-				for (int x = xPos - 5; x <= xPos + 5 && Saplingness; x++)
+			if(roomForSmallTree)
+				for (int x = xPos - 5; x <= xPos + 5 && roomForLargeTree; x++)
 				{
 					for (int y = yPos - 13; y < yPos; y++)
 					{
 						if ( !ColorsAreSame(graphicManager.getColorAtPosition(x, y), GetOneColor(AIR)) )
 						{
-							Saplingness = false;
+							roomForLargeTree = false;
 							break;
 						}
 					}
 				}
-			if(Hallowness)
+			if(roomForSmallTree)
 			{
 				// With room for a large tree it is picked half the time, otherwise a small one.
-				if(Saplingness && UnityEngine.Random.Range(0, 2) != 0)
+				if(roomForLargeTree && UnityEngine.Random.Range(0, 2) != 0)
 					InstantiateTree(xPos, yPos, largeTrees[UnityEngine.Random.Range(0, largeTrees.Length)]);
 				else
 					InstantiateTree(xPos, yPos, smallTrees[UnityEngine.Random.Range(0, smallTrees.Length)]);
@@ -216,8 +216,8 @@ namespace AssemblyCSharp
 
 		private void InstantiateTree(int xRoot, int yRoot, Transform tree)
 		{
-			Transform newRandomBlock = Instantiate(tree, CalculatePositionInWorld(xRoot, yRoot, 0), Quaternion.identity) as Transform;
-			newRandomBlock.transform.parent = this.gameObject.transform;
+			Transform newTree = Instantiate(tree, CalculatePositionInWorld(xRoot, yRoot, 0), Quaternion.identity) as Transform;
+			newTree.transform.parent = this.gameObject.transform;
 		}
 
 		private void DetectTypeOfBlockToSet(int xPos, int yPos, int[] color)
@@ -264,18 +264,18 @@ namespace AssemblyCSharp
 		{
 			if(index != AIR)
 			{
-				Transform newRandomBlock = Instantiate(blockPrefabs[index], CalculatePositionInWorld(x, y, index), Quaternion.identity) as Transform;
+				Transform newBlock = Instantiate(blockPrefabs[index], CalculatePositionInWorld(x, y, index), Quaternion.identity) as Transform;
 				if(index == WATER)
-					newRandomBlock.transform.parent = liquids.transform;
+					newBlock.transform.parent = liquids.transform;
 				else
-					newRandomBlock.transform.parent = this.gameObject.transform;
+					newBlock.transform.parent = this.gameObject.transform;
 			}
 		}
 
 		private void InstantiateHellstone(int x, int y)
 		{
-			Transform newRandomBlock = Instantiate(blockPrefabs[HELLSTONE], CalculatePositionInWorld(x, y, HELLSTONE), Quaternion.identity) as Transform;
-			newRandomBlock.transform.parent = this.gameObject.transform;
+			Transform newBlock = Instantiate(blockPrefabs[HELLSTONE], CalculatePositionInWorld(x, y, HELLSTONE), Quaternion.identity) as Transform;
+			newBlock.transform.parent = this.gameObject.transform;
 		}
 		
 		private Vector3 CalculatePositionInWorld(int x, int y, int index)
@@ -379,9 +379,8 @@ namespace AssemblyCSharp
 		/// </summary>
 		private bool PlacePlayer()
 		{
-			int lastX = xDim / 2;
 			int[] found = new int[] {-10, -10};
-			for (int x = lastX; x < xDim ; x++)
+			for (int x = xDim / 2; x < xDim ; x++)
 			{
 				if(found[0] == -10 && found[1] == -10)
 				{
