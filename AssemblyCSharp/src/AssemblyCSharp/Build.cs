@@ -153,20 +153,20 @@ namespace AssemblyCSharp
 			// Check areas are 1.0 by 0.2 for rods and seesaws, 0.4 by 0.8 for windmills, and 0.2
 			// by 0.2 for everything else. Any 2D collider inside the area blocks placement.
 			case 1:
-				Collider2D number1 = Physics2D.OverlapArea(new Vector2(target.x - 0.5f, target.y + 0.1f), new Vector2(target.x + 0.5f, target.y - 0.1f));
-				if(number1){
+				Collider2D flatOverlap = Physics2D.OverlapArea(new Vector2(target.x - 0.5f, target.y + 0.1f), new Vector2(target.x + 0.5f, target.y - 0.1f));
+				if(flatOverlap){
 					return false;	
 				}
 				else return true;
 			case 2:
-				Collider2D number2 = Physics2D.OverlapArea(new Vector2(target.x - 0.2f, target.y + 0.4f), new Vector2(target.x + 0.2f, target.y - 0.4f));
-				if(number2){
+				Collider2D tallOverlap = Physics2D.OverlapArea(new Vector2(target.x - 0.2f, target.y + 0.4f), new Vector2(target.x + 0.2f, target.y - 0.4f));
+				if(tallOverlap){
 					return false;	
 				}
 				else return true;
 			case 3:
-				Collider2D number3 = Physics2D.OverlapArea(new Vector2(target.x - 0.1f, target.y + 0.1f), new Vector2(target.x + 0.1f, target.y - 0.1f));
-				if(number3){
+				Collider2D smallOverlap = Physics2D.OverlapArea(new Vector2(target.x - 0.1f, target.y + 0.1f), new Vector2(target.x + 0.1f, target.y - 0.1f));
+				if(smallOverlap){
 					return false;	
 				}else return true;
 			default :
@@ -185,9 +185,9 @@ namespace AssemblyCSharp
 			float smallestDistance = 1f;
 			nearestObject = GameObject.Find ("Mouse");
 			
-			Collider[] Coll = Physics.OverlapSphere(mouse,1);
+			Collider[] colliders = Physics.OverlapSphere(mouse,1);
 			
-			foreach (Collider c in Coll){
+			foreach (Collider c in colliders){
 				if(Vector2.Distance(new Vector2(c.gameObject.transform.position.x, c.gameObject.transform.position.y), new Vector2(mouse.x, mouse.y))< smallestDistance){
 					if(c.gameObject.rigidbody && c.tag != "Tree" && c.tag != "Cactus" && c.tag != "Windmill" && c.gameObject.rigidbody.isKinematic){
 						smallestDistance = Vector2.Distance(new Vector2(c.gameObject.transform.position.x, c.gameObject.transform.position.y), new Vector2(mouse.x, mouse.y));
