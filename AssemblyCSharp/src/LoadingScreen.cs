@@ -25,7 +25,7 @@ public class LoadingScreen : MonoBehaviour {
 		// Loading starts out true, so the texture shows for the first frames until the first
 		// Update runs.
 		if (loading) {
-			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), (Texture)loadingScreen, ScaleMode.StretchToFill);
+			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), loadingScreen, ScaleMode.StretchToFill);
 		}
 	}
 }

@@ -28,7 +28,7 @@ public class Toolbar_GUI : MonoBehaviour
 
 		for (int i=0; i<4; i++)
 		{
-			GUI.Button(new Rect(i*Scale+Position.x,Position.y,Size.x,Size.y),Frame as Texture);
+			GUI.Button(new Rect(i*Scale+Position.x,Position.y,Size.x,Size.y),Frame);
 
 		}
 	

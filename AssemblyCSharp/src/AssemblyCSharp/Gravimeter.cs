@@ -59,7 +59,7 @@ public class Gravimeter : MonoBehaviour {
 			alien.GetComponent<PlayerHealth> ().setGravimeterState(index);
 		}
 
-		gravimeter.texture = gravimeterStates[index] as Texture;
+		gravimeter.texture = gravimeterStates[index];
 		// Global gravity is written every frame, so any other script that sets Physics.gravity is
 		// overridden here.
 		Physics.gravity = new Vector3 (0, gravities[index], 0);
