@@ -7,12 +7,11 @@ public class TouchControl : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
  
-		int i = Input.touchCount;
         // Reset every frame, so isPressed holds only while some current touch is inside the
         // texture.
         isPressed = false;
 		
-		for (int j = 0; j < i; j++) {	
+		for (int j = 0; j < Input.touchCount; j++) {	
 			Touch t = Input.GetTouch(j);
 			if (guiTexture.HitTest(t.position)) {
 				isPressed = true;

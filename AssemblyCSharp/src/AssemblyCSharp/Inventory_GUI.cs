@@ -141,11 +141,7 @@ public class Inventory_GUI : MonoBehaviour {
 		spaceFromTop = (windowSizeY - slotSizeAndSpace * rowCountItemSelection)/2;
 
 		//Fensterposition
-		Rect inventoryWindowPos;
-		inventoryWindowPos = new Rect();
-		inventoryWindowPos.x = (Screen.width - windowSizeX)/2;
-		inventoryWindowPos.y = (Screen.height - windowSizeY)/2;
-		inventoryWindow = new Rect (inventoryWindowPos.x, inventoryWindowPos.y,windowSizeX, windowSizeY);
+		inventoryWindow = new Rect ((Screen.width - windowSizeX)/2, (Screen.height - windowSizeY)/2, windowSizeX, windowSizeY);
 	}
 		
 	void Update () {
@@ -247,7 +243,7 @@ public class Inventory_GUI : MonoBehaviour {
 				posSlotY = row * slotSizeAndSpace + spaceFromTop;
 				var slot = new Rect (posSlotX, posSlotY, slotSize.x, slotSize.y);
 					
-				GUI.Box (new Rect (slot), string.Empty);
+				GUI.Box (slot, string.Empty);
 				GUI.BeginGroup (slot, slotBackground);
 				GUI.EndGroup ();
 
@@ -459,12 +455,11 @@ public class Inventory_GUI : MonoBehaviour {
 			dragAndDrop = true;
 			// Splits one unit off into a new Item; the source stack keeps the rest, or is emptied
 			// if this was its last unit.
-			Item item = Item.create(
+			draggedItem = Item.create(
 				itemList[itemID].getItemType(),
 				itemList[itemID].getTexture(),
 				1);
 
-			draggedItem = item;
 			previousItemID = itemID;
 
 			oneItemIsDragged = true;
@@ -691,10 +686,10 @@ public class Inventory_GUI : MonoBehaviour {
 			Crafting crafting = new Crafting ();
 			// A new Crafting is created on each click; an empty string from TestRecept means no
 			// recipe matched.
-			string reciept = crafting.TestRecept (getCraftingSlotsContentAsStrings ());
+			string receptResult = crafting.TestRecept (getCraftingSlotsContentAsStrings ());
 
-			if(reciept != string.Empty){
-				createCraftedItem (reciept);			
+			if(receptResult != string.Empty){
+				createCraftedItem (receptResult);			
 			} else {
 				Debug.Log ("Recept does not exist");
 			}
@@ -706,17 +701,17 @@ public class Inventory_GUI : MonoBehaviour {
 	//a string from an item has to be the same as in Item.ItemType!
 	public string[] getCraftingSlotsContentAsStrings(){
 		// Empty slots are sent as "NULL" so the array keeps one entry per slot in grid order.
-		string[] craftingItems = new string[rowCountCraftingSelection * colCountCraftingSelection];
+		string[] slotTypes = new string[rowCountCraftingSelection * colCountCraftingSelection];
 
 		for (int i = 0; i < slotsCrafting.Count; i++) {
 			if (slotsCrafting [i] != null) {
-				craftingItems [i] = slotsCrafting [i].getItemType ();
+				slotTypes [i] = slotsCrafting [i].getItemType ();
 			} else {
-				craftingItems [i] = "NULL";
+				slotTypes [i] = "NULL";
 			}
 		}
 
-		return craftingItems;
+		return slotTypes;
 	}
 }
 }

@@ -170,10 +170,10 @@ public class PickUp : MonoBehaviour {
 	}
 		
 	void AddChildRessources(ref bool itemAdded){
-		GameObject[] transforms = SearchChildGameObjects();
-		foreach(GameObject transf in transforms)
+		GameObject[] children = SearchChildGameObjects();
+		foreach(GameObject child in children)
 		{
-			if(transf.name.Equals(WOOD_NAME)){
+			if(child.name.Equals(WOOD_NAME)){
 				itemAdded = alien.GetComponent<InventoryManager>().IncreaseRessources(itemName, inventoryItemIcon) || itemAdded;
 			}
 		}

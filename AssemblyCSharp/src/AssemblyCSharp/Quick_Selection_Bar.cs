@@ -43,7 +43,6 @@ namespace AssemblyCSharp{
 				// background.
 				slotContentStyles.Add (new GUIStyle ());
 				slotContentStyles [i].imagePosition = ImagePosition.ImageAbove;
-				slotContentStyles [i].imagePosition = ImagePosition.ImageAbove;
 				slotContentStyles [i].fontSize = (int) (slotSize.x * 0.25f);
 				slotContentStyles [i].padding.top = (int)(slotSize.x * 0.1f);
 				slotContentStyles [i].alignment = TextAnchor.MiddleCenter;
