@@ -52,7 +52,7 @@ using UnityEngine;
 		}
 
 		//Constructor nicht notwendig, Instanzen werden durch create angelegt
-		// Initializes a new instance if Item, which is only created be the fa?ade
+		// Initializes a new instance if Item, which is only created be the façade
 		// The Item Attributes will be set immediately
 
 		//Constructor for Item acceptes a string as parameter
@@ -73,13 +73,12 @@ using UnityEngine;
 			// Returns null for an unknown type or a missing texture, so callers must handle a null
 			// item.
 			if(checkType && texture != null){
-				var item = new Item{
+				return new Item{
 						itemType = type,
 						itemID = (int) System.Enum.Parse (typeof(Item.ItemType), type),
 						itemTexture = texture,
 						amountOfItems = amount,
 					};
-				return item;
 			} else {
 				Debug.LogError ("Item Type does not exist or texture is null");
 				return null;
