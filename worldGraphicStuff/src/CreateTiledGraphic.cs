@@ -147,13 +147,13 @@ namespace worldGraphicStuff
             xyzColor[2] = rgbColor.R * 0.019334f + rgbColor.G * 0.119193f +rgbColor.B * 0.950227f;
 
             // The reference white of the same matrix, scaled to 0 to 255.
-            float whiteRef = 0.950456f * 255;
-            float whiteRef2 = 255f;
-            float whiteRef3 = 1.088754f * 255;
+            float whiteRefX = 0.950456f * 255;
+            float whiteRefY = 255f;
+            float whiteRefZ = 1.088754f * 255;
 
-            float ratioX = xyzColor[0] / whiteRef;
-            float ratioY = xyzColor[1] / whiteRef2;
-            float ratioZ = xyzColor[2] / whiteRef3;
+            float ratioX = xyzColor[0] / whiteRefX;
+            float ratioY = xyzColor[1] / whiteRefY;
+            float ratioZ = xyzColor[2] / whiteRefZ;
 
             // 0.008856 is the CIE threshold between the cube-root curve and the linear segment,
             // which uses 903.3 for L and 7.787x + 16/116 for a and b.

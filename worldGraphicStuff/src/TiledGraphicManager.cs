@@ -50,14 +50,10 @@ namespace worldGraphicStuff
         {
             Color color = tiledGraphic.GetPixel(x, y);
 
-            int red = color.R;
-            int green = color.G;
-            int blue = color.B;
-
             int[] rgb = new int[3];
-            rgb[0] = red;
-            rgb[1] = green;
-            rgb[2] = blue;
+            rgb[0] = color.R;
+            rgb[1] = color.G;
+            rgb[2] = color.B;
 
             return rgb;
         }
