@@ -5,7 +5,7 @@ using System.IO;
 using worldGraphicStuff;
 using Xunit;
 
-// The picture library called the way the game calls it (job 23), with GenerateWorld's palette.
+// The picture library called the way the game calls it, with GenerateWorld's palette.
 public class LibraryTests : IDisposable {
 	static readonly int[,] Palette = { { 156, 156, 156 }, { 153, 109, 39 }, { 153, 109, 39 }, { 255, 245, 0 }, { 0, 0, 0 }, { 30, 184, 0 }, { 255, 39, 0 }, { 0, 0, 255 }, { 255, 255, 255 } };
 	readonly string dir = Path.Combine(Path.GetTempPath(), "lib" + Guid.NewGuid().ToString("N"));

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 6: the start menu, its slots and file browser, the comic, the credits scene and the loading screen.
+// The start menu, its slots and file browser, the comic, the credits scene and the loading screen.
 public class MenuTests {
 	static bool Drawn(string s) { return Engine.Drawn.Any(c => c.text == s || c.image == s); }
 	static string[] Slots() { return Engine.Drawn.Where(c => c.kind == "Button").Take(3).Select(c => c.text).ToArray(); }

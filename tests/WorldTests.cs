@@ -5,7 +5,7 @@ using UnityEngine;
 using AssemblyCSharp;
 using Xunit;
 
-// The jobs of a slot scene: the world from a picture, and what the player does in it. In the
+// A slot scene: the world from a picture, and what the player does in it. In the
 // default world the player stands at (0, -0.18) on grass whose top row is at y -0.64.
 public class WorldTests {
 	static GameObject At(string name, float x, float y) {
