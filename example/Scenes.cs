@@ -70,7 +70,7 @@ public static class Scenes {
 			Resources.Register("Prefabs/Blocks_Kinematic/" + item, item == "normal_wood" ? BlockPrefab(item) : generateWorld.blockPrefabs.First(b => b.name == item).gameObject);
 		}
 		foreach (string gas in new[] { "he", "co2", "o2" }) {
-			GameObject balloon = Prefab("ballon_" + gas, null, new Vector2(0.32f, 0.48f), false, typeof(BallonPop), typeof(Animator));
+			GameObject balloon = Prefab("ballon_" + gas, null, new Vector2(Block, 0.48f), false, typeof(BallonPop), typeof(Animator));
 			BallonPop pop = balloon.GetComponent<BallonPop>();
 			pop.isHe = gas == "he";
 			pop.isCO2 = gas == "co2";
@@ -78,7 +78,7 @@ public static class Scenes {
 			balloon.GetComponent<Animator>().AddTransition("Explode", "Base.balloon_" + gas + "_dead");
 			Resources.Register("Prefabs/Blocks_Non_Kinematic/ballon_" + gas, balloon);
 		}
-		Resources.Register("Prefabs/Items/fire", Prefab("fire", "Fire", new Vector2(0.32f, 0.32f), false));
+		Resources.Register("Prefabs/Items/fire", Prefab("fire", "Fire", new Vector2(Block, Block), false));
 		Resources.Register("Prefabs/Items/metalrod", Prefab("MetalRod", "Iron", new Vector2(1, 0.2f), false));
 		Resources.Register("Prefabs/Items/seesaw", Prefab("seesaw", null, new Vector2(1, 0.2f), false));
 		Resources.Register("Prefabs/Items/windmill", Prefab("Windmill", null, new Vector2(0.4f, 0.8f), false));
